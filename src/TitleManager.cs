@@ -88,7 +88,7 @@ public class TitleManager : MonoBehaviour {
 	{
 		Database.seValue = (int)slider.value;
 		PlayerPrefs.SetInt("seValue",(int)slider.value);
-		_seObject.GetComponent<AudioSource> ().volume = Database.seValue / 10.0f;
+		SE.Instance.GetComponent<AudioSource> ().volume = Database.seValue / 10.0f;
 	}//SEValueChange
 
 	//移動速度変更
