@@ -11,8 +11,6 @@ public class FadeManager : MonoBehaviour {
 
     static FadeManager instance;
 
-    //暗転の色
-    public Color fadeColor = Color.black;
     //暗転の濃さ。0で透明、1で真っ暗
     public float fadeAlpha;
     //フェード中かどうか

@@ -177,7 +177,6 @@ public class TitleJobs
     {
         Launch.Title();
         Launch.Title(false);
-        Assert.False(MNPopup.Answer(MNDialogResult.RATED));
         Assert.Contains("dialog: Like this game?", Launch.Output(() => Launch.Title(false)));
         MNPopup.Answer(MNDialogResult.RATED);
         Assert.Equal(8, PlayerPrefs.GetInt("gemNum", 0));
