@@ -7,9 +7,9 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum PathType { Linear, CatmullRom }
+    public enum PathType { CatmullRom }
 
-    public enum PathMode { Ignore, Full3D }
+    public enum PathMode { Full3D }
 
     public enum Ease { Linear, OutQuad }
 

@@ -13,11 +13,11 @@ public abstract class SA_Singleton<T> where T : SA_Singleton<T>, new()
     public static T instance { get { return _instance ?? (_instance = new T()); } }
 }
 
-public enum UM_ConnectionState { UNDEFINED, CONNECTING, CONNECTED, DISCONNECTED }
+public enum UM_ConnectionState { UNDEFINED, CONNECTING, CONNECTED }
 
-public enum UM_TimeSpan { TODAY, WEEK, ALL_TIME }
+public enum UM_TimeSpan { ALL_TIME }
 
-public enum UM_CollectionType { GLOBAL, FRIENDS }
+public enum UM_CollectionType { GLOBAL }
 
 public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
 {
@@ -103,7 +103,7 @@ public static class UM_ShareUtility
     }
 }
 
-public enum MNDialogResult { CLOSED, YES, NO, RATED, REMIND, DECLINED }
+public enum MNDialogResult { YES, NO, RATED, REMIND, DECLINED }
 
 /// <summary>A native dialog on screen; the player's answer raises OnComplete.</summary>
 public abstract class MNPopup

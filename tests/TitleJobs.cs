@@ -121,7 +121,7 @@ public class TitleJobs
 
     static Product Product(string id)
     {
-        return new Product(new ProductDefinition(id, id, ProductType.Consumable), new ProductMetadata(""));
+        return new Product(new ProductDefinition(id, id), new ProductMetadata(""));
     }
 
     [Fact]
