@@ -30,6 +30,13 @@ public class Ranking : MonoBehaviour {
         
     }
 
+    void OnDestroy()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+        UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
+    }
+
 
     public void RankingButtonPush()
     {
@@ -41,8 +48,10 @@ public class Ranking : MonoBehaviour {
                 // Connect To Game Center
                 SA_Singleton<UM_GameServiceManager>.instance.Connect();
 
-                //Adding Listners for connect / disconnect
+                //Adding Listners for connect / disconnect (once, however often the button is pushed)
+                UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
                 UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
+                UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
                 UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
 
 
@@ -63,6 +72,7 @@ public class Ranking : MonoBehaviour {
                 {
 
                     //Adding new leader board submit listener.
+                    UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
                     UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
 
                     //Submit new Score

@@ -112,7 +112,7 @@ public class SE : MonoBehaviour {
 
     public void SeResume()
     {
-        this.GetComponent<AudioSource>().Play();
+        this.GetComponent<AudioSource>().UnPause();
 
     }
 

@@ -230,17 +230,20 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
 
+        /// <summary>Starts the clip, if any; paused one-shots go on only with UnPause, as in Unity.</summary>
         public void Play()
         {
-            isPaused = false;
             if (clip != null)
             {
+                isPaused = false;
                 isPlaying = true;
                 Report(clip);
             }
         }
 
         public void Pause() { isPaused = true; }
+
+        public void UnPause() { isPaused = false; }
 
         public void Stop() { isPlaying = isPaused = false; }
 

@@ -245,7 +245,7 @@ public class GameJobs
         pause.ResumeButtonPush();
         EngineLoop.Frame();
         Assert.NotEqual(at, ball.transform.position);
-        Assert.False(BGM.Instance.GetComponent<AudioSource>().isPaused);
+        Assert.False(BGM.Instance.GetComponent<AudioSource>().isPaused || SE.Instance.GetComponent<AudioSource>().isPaused);
         Assert.Null(GameObject.Find("PauseText"));
 
         Database.newScore = 300;

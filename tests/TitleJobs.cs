@@ -2,6 +2,7 @@ using System.Linq;
 using CompleteProject;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -170,6 +171,14 @@ public class TitleJobs
         {
             Assert.Contains(board, said);
         }
+
+        // Pushed again after the title was left and loaded anew: each submit is reported once.
+        SceneManager.LoadScene("title");
+        EngineLoop.Run(0.1f);
+        Launch.Find<Ranking>().RankingButtonPush();
+        said = Launch.Output(() => Launch.Find<Ranking>().RankingButtonPush());
+        Assert.Equal(8, said.Split("Score submitted").Length - 1);
+        Assert.Equal(8, said.Split(" submitted to ").Length - 1);
     }
 
     [Fact]
