@@ -17,11 +17,11 @@ public class Ranking : MonoBehaviour {
 
     void OnPlayerConnected()
     {
-        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestScore,(long)PlayerPrefs.GetInt("bestScore",0));
-        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestStageNumber, (long)PlayerPrefs.GetInt("bestStage",0));
+        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestScore,PlayerPrefs.GetInt("bestScore",0));
+        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestStageNumber, PlayerPrefs.GetInt("bestStage",0));
 
-        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestStageNumber, (long)PlayerPrefs.GetInt("hardBestStage",0));
-        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestScore, (long)PlayerPrefs.GetInt("hardBestScore", 0));
+        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestStageNumber, PlayerPrefs.GetInt("hardBestStage",0));
+        SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestScore, PlayerPrefs.GetInt("hardBestScore", 0));
         
     }
 
@@ -76,10 +76,10 @@ public class Ranking : MonoBehaviour {
                     UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
 
                     //Submit new Score
-                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestScore, (long)PlayerPrefs.GetInt("bestScore", 0));
-                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestStageNumber,(long)PlayerPrefs.GetInt("bestStage",0));
-                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestStageNumber, (long)PlayerPrefs.GetInt("hardBestStage", 0));
-                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestScore, (long)PlayerPrefs.GetInt("hardBestScore", 0));
+                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestScore, PlayerPrefs.GetInt("bestScore", 0));
+                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(bestStageNumber,PlayerPrefs.GetInt("bestStage",0));
+                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestStageNumber, PlayerPrefs.GetInt("hardBestStage", 0));
+                    SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(hardBestScore, PlayerPrefs.GetInt("hardBestScore", 0));
                     
 
                     //Show LeaderBorard native UI
