@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class FadeSample : MonoBehaviour {
 
-	public FadeSample()
-	{
-	}
-
 	/// <summary>
 	/// The scene change is handed to FadeManager with a 2-second fade instead of loading the scene
 	/// directly.
