@@ -67,12 +67,12 @@ public class Ball : MonoBehaviour
             boundFlg = true;
 
             //摩擦設定した物を取得。
-            PhysicsMaterial2D TentmpPhysicsSetting = new PhysicsMaterial2D();
+            PhysicsMaterial2D TmpPhysicsSetting = new PhysicsMaterial2D();
             // A bounciness just under 1 loses a little height per bounce, unlike the above-1
             // values given to balls made by a split.
-            TentmpPhysicsSetting.friction = 0f;
-            TentmpPhysicsSetting.bounciness = 0.99f;
-            GetComponent<CircleCollider2D>().sharedMaterial = TentmpPhysicsSetting;
+            TmpPhysicsSetting.friction = 0f;
+            TmpPhysicsSetting.bounciness = 0.99f;
+            GetComponent<CircleCollider2D>().sharedMaterial = TmpPhysicsSetting;
         }
 
         //左の壁に当たった時。
@@ -356,61 +356,61 @@ public class Ball : MonoBehaviour
     public PhysicsMaterial2D PhysicsSetting()
     {
         //摩擦設定した物を取得。
-        PhysicsMaterial2D TentmpPhysicsSetting = new PhysicsMaterial2D();
-        TentmpPhysicsSetting.friction = 0f;
+        PhysicsMaterial2D TmpPhysicsSetting = new PhysicsMaterial2D();
+        TmpPhysicsSetting.friction = 0f;
 
         float TmpY = transform.position.y;
 
         if (TmpY > 3f)
         {
-            TentmpPhysicsSetting.bounciness = 1f;
+            TmpPhysicsSetting.bounciness = 1f;
         }
         else if (TmpY > 2.5f)
         {
-            TentmpPhysicsSetting.bounciness = 1.1f;
+            TmpPhysicsSetting.bounciness = 1.1f;
         }
         else if (TmpY > 2f)
         {
-            TentmpPhysicsSetting.bounciness = 1.15f;
+            TmpPhysicsSetting.bounciness = 1.15f;
         }
         else if (TmpY > 1.5f)
         {
-            TentmpPhysicsSetting.bounciness = 1.2f;
+            TmpPhysicsSetting.bounciness = 1.2f;
         }
         else if (TmpY > 1f)
         {
-            TentmpPhysicsSetting.bounciness = 1.25f;
+            TmpPhysicsSetting.bounciness = 1.25f;
         }
         else if (TmpY > 0.5f)
         {
-            TentmpPhysicsSetting.bounciness = 1.4f;
+            TmpPhysicsSetting.bounciness = 1.4f;
         }
         else if (TmpY > 0f)
         {
-            TentmpPhysicsSetting.bounciness = 1.45f;
+            TmpPhysicsSetting.bounciness = 1.45f;
         }
         else if (TmpY > -0.5f)
         {
-            TentmpPhysicsSetting.bounciness = 1.5f;
+            TmpPhysicsSetting.bounciness = 1.5f;
         }
         else if (TmpY > -1f)
         {
-            TentmpPhysicsSetting.bounciness = 1.55f;
+            TmpPhysicsSetting.bounciness = 1.55f;
         }
         else if (TmpY > -1.5f)
         {
-            TentmpPhysicsSetting.bounciness = 1.7f;
+            TmpPhysicsSetting.bounciness = 1.7f;
         }
         else if (TmpY > -2f)
         {
-            TentmpPhysicsSetting.bounciness = 1.8f;
+            TmpPhysicsSetting.bounciness = 1.8f;
         }
         else
         {
-            TentmpPhysicsSetting.bounciness = 1.85f;
+            TmpPhysicsSetting.bounciness = 1.85f;
         }
 
-        return TentmpPhysicsSetting;
+        return TmpPhysicsSetting;
     }
 
     private IEnumerator MovieStart()
